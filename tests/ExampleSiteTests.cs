@@ -46,9 +46,15 @@ namespace Calvizo.FAQ.Tests
 			client = site.Client;
 		}
 
+		/// <summary>The page's markup with the white space between tags taken out.</summary>
+		static string Tight(string html)
+		{
+			return Regex.Replace(html, @">\s+<", "><");
+		}
+
 		string Get()
 		{
-			return Regex.Replace(client.GetStringAsync("").Result, @">\s+<", "><");
+			return Tight(client.GetStringAsync("").Result);
 		}
 
 		string Apply(string listName, string listGuid)
@@ -57,7 +63,7 @@ namespace Calvizo.FAQ.Tests
 			foreach (Match hidden in Regex.Matches(Get(), "type=\"hidden\" name=\"(\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
 				form[hidden.Groups[1].Value] = hidden.Groups[2].Value;
 			var response = client.PostAsync("Default.aspx", new FormUrlEncodedContent(form)).Result;
-			return Regex.Replace(response.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result, @">\s+<", "><");
+			return Tight(response.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 		}
 
 		[Fact]
